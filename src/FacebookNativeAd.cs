@@ -90,7 +90,7 @@ public class FacebookNativeAd : MonoBehaviour {
 		if(GlobalVariables.removeAdsBought)
 			return;
 
-		NativeAd nativeAd = new NativeAd ("YOUR_PLACEMENT_ID");
+		NativeAd nativeAd = new NativeAd (placementID);
 		this.nativeAd = nativeAd;
 		
 		// Must be called before registerGameObjectForImpression and data methods

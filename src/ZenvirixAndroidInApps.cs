@@ -419,13 +419,7 @@ public class ZenvirixAndroidInApps : MonoBehaviour
 	}
 
 	private void CantBuyPopUp(){
-		Transform popup = GameObject.Find ("PopUps").transform.Find ("TextDialogPopup1");
-		popup.Find ("AnimationHolder/Header/Text").GetComponent<Text> ().text = LanguageManager.inAppProblem;
-		popup.Find ("AnimationHolder/Body/Text").GetComponent<Text> ().text = LanguageManager.thisInAppPurchaseInNotAvailable;
-		popup.gameObject.SetActive (true);
-		popup.GetComponent<Animator> ().Play ("PopupOpen");
-		EscapeButtonManager.Instance.previousLocation = EscapeButtonManager.Instance.currentLocation;
-		EscapeButtonManager.Instance.currentLocation = EscapeButtonManager.LocationType.CustomPopup;
+		PurchaseScene.OpenTextDialog (LanguageManager.inAppProblem, LanguageManager.thisInAppPurchaseInNotAvailable);
 		SoundManager.Instance.Play_Locked ();
 	}
 
