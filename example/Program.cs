@@ -21,6 +21,8 @@ bool loaded = Engine.RunUntil(() =>
 	return Application.loadedLevelName == "S0_MainMenu";
 }, 60f);
 Engine.Run(1f);
+Console.WriteLine("cross promotion: " + CrossPromotion.ListGamesOfferWall.Count + " apps on the offer wall, "
+	+ CrossPromotion.ListGamesInterstitial.Count + " interstitial pictures downloaded");
 
 Engine.Quit();
 Console.WriteLine("== quit; pending notifications:");
