@@ -35,7 +35,7 @@ namespace UnityEngine
 		/// <summary>Exceptions thrown in messages, coroutines and Invoke, and logged errors.</summary>
 		public static readonly List<string> errors = new List<string>();
 
-		public static int frameCount { get; private set; }
+		static int frameCount;
 
 		/// <summary>Puts a scene in the build list, or replaces the one of that name.</summary>
 		public static void AddScene(string name, Action create)
@@ -245,7 +245,8 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			double now = clock.Elapsed.TotalSeconds;
-			Time.deltaTime = frameCount == 0 ? 0f : (float)(now - lastFrame);
+			// As in Unity, a stalled frame counts for at most a third of a second.
+			Time.deltaTime = frameCount == 0 ? 0f : (float)Math.Min(now - lastFrame, 1.0 / 3);
 			Time.time += Time.deltaTime;
 			lastFrame = now;
 			frameCount++;
@@ -317,6 +318,7 @@ namespace UnityEngine
 			invokes.Clear();
 			errors.Clear();
 			sceneToLoad = -1;
+			frameCount = 0;
 			SceneManager.sceneLoaded = null;
 			Debug.logger.logEnabled = true;
 			Application.openedURLs.Clear();

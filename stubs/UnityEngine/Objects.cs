@@ -66,8 +66,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return (Transform)components[0]; } }
 
-		public GameObject gameObject { get { return this; } }
-
 		public bool activeSelf { get { return active; } }
 
 		public bool activeInHierarchy
@@ -153,7 +151,7 @@ namespace UnityEngine
 
 		public Vector3 position;
 
-		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+		public Transform parent { get { return parentTransform; } }
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
