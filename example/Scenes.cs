@@ -59,6 +59,7 @@ public static class Scenes
 		Add("LoadingIcon", popup);
 		Add<ZenvirixAndroidInApps>("ZenvirixAndroidInApps");
 		Add<TimerTick>("TimerTick");
+		Add<NotifficationsManager>("NotifficationsManager");
 		MainCamera();
 	}
 

@@ -102,6 +102,8 @@ public class StartTests : GameTest
 		Assert.Empty(AndroidJavaObject.notifications);
 		Engine.Quit();
 		Assert.Equal(3, AndroidJavaObject.notifications.Count);
+		StartApp();
+		Assert.Empty(AndroidJavaObject.notifications);
 	}
 
 	[Fact]
