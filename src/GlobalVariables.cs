@@ -248,10 +248,7 @@ public class GlobalVariables : MonoBehaviour {
 			if(Application.loadedLevel != TimerTick.timerScene){
 
 				// Save time for timers
-				PlayerPrefs.SetFloat("RTLC", remainingTimeLoveCalculator);
-				PlayerPrefs.SetFloat("RTZM", remainingTimeZodiacMatch);
-				PlayerPrefs.SetFloat("RTSC", remainingTimeSecurityCheck);
-				PlayerPrefs.Save();
+				TimerTick.Instance.SaveParameters();
 			}
 
 		

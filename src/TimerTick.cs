@@ -29,7 +29,8 @@ public class TimerTick : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Stores the three remaining times with SetFloat, as GlobalVariables does on pause.
+	/// Stores the three remaining times with SetFloat; GlobalVariables calls it on pause outside
+	/// the timer scene and on quit.
 	/// </summary>
 	public void SaveParameters(){
 		PlayerPrefs.SetFloat("RTLC", GlobalVariables.remainingTimeLoveCalculator);
