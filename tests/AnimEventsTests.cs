@@ -17,7 +17,7 @@ public class AnimEventsTests : GameTest
 
 		diary.SendMessage("FadeInCategories");
 		Assert.Equal("CategoriesFadeIn", Find("Diary/CategoriesHolder").GetComponent<Animator>().state);
-		Transform nativeAd = Find("Diary/CategoriesHolder/8_More Apps/NativeAdHolder");
+		Transform nativeAd = Find(MenuNativeAdPath);
 		Assert.False(nativeAd.GetChild(1).gameObject.activeSelf);
 		RunUntil(() => nativeAd.GetChild(1).gameObject.activeSelf);
 
@@ -55,7 +55,7 @@ public class AnimEventsTests : GameTest
 		GlobalVariables.removeAdsBought = true;
 		GameObject.Find("Diary").SendMessage("FadeInCategories");
 		Engine.Run(0.5f);
-		Transform nativeAd = Find("Diary/CategoriesHolder/8_More Apps/NativeAdHolder");
+		Transform nativeAd = Find(MenuNativeAdPath);
 		Assert.False(nativeAd.GetChild(0).gameObject.activeSelf || nativeAd.GetChild(1).gameObject.activeSelf);
 	}
 

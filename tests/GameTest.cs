@@ -53,6 +53,16 @@ public abstract class GameTest : IDisposable
 		Engine.LoadScene(Engine.SceneIndex("S0_MainMenu"));
 	}
 
+	protected const string MenuNativeAdPath = "Diary/CategoriesHolder/8_More Apps/NativeAdHolder";
+
+	/// <summary>Started in the main menu with its categories shown; their native ad.</summary>
+	protected static FacebookNativeAd MenuAd()
+	{
+		StartInMenu();
+		Find("Diary/CategoriesHolder").gameObject.SetActive(true);
+		return Find(MenuNativeAdPath).GetComponent<FacebookNativeAd>();
+	}
+
 	/// <summary>A path from a root object, inactive objects too.</summary>
 	protected static Transform Find(string path)
 	{

@@ -4,13 +4,6 @@ using Xunit;
 
 public class NativeAdTests : GameTest
 {
-	static FacebookNativeAd MenuAd()
-	{
-		StartInMenu();
-		Find("Diary/CategoriesHolder").gameObject.SetActive(true);
-		return Find("Diary/CategoriesHolder/8_More Apps/NativeAdHolder").GetComponent<FacebookNativeAd>();
-	}
-
 	static bool Shown(FacebookNativeAd ad, int child) { return ad.transform.GetChild(child).gameObject.activeSelf; }
 
 	[Fact]

@@ -98,16 +98,14 @@ public class PromotionServerTests : GameTest
 		WriteBytes("ads/cover.png", Png(12, 6));
 		WriteBytes("ads/choices.png", Png(2, 2));
 		using WebApplication server = Serve();
-		StartInMenu();
-		Find("Diary/CategoriesHolder").gameObject.SetActive(true);
-		FacebookNativeAd ad = Find("Diary/CategoriesHolder/8_More Apps/NativeAdHolder").GetComponent<FacebookNativeAd>();
+		FacebookNativeAd ad = MenuAd();
 		NativeAd.fills[ad.placementID] = new NativeAd(ad.placementID)
 		{
 			Title = "Pony Salon", IconImageURL = "http://ads.example/ads/icon.png",
 			CoverImageURL = "http://ads.example/ads/cover.png", AdChoicesImageURL = "http://ads.example/ads/choices.png",
 		};
 		ad.LoadAd();
-		RunUntil(() => ad.iconImage.sprite != null && ad.coverImage.sprite != null && Find("Diary/CategoriesHolder/8_More Apps/NativeAdHolder/Ad/AdChoices").GetComponent<AdChoices>().nativeAd != null);
+		RunUntil(() => ad.iconImage.sprite != null && ad.coverImage.sprite != null && ad.transform.Find("Ad/AdChoices").GetComponent<AdChoices>().nativeAd != null);
 		Assert.Equal(5, ad.iconImage.sprite.texture.width);
 		Assert.Equal(12, ad.coverImage.sprite.texture.width);
 	}

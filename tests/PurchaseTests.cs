@@ -66,7 +66,7 @@ public class PurchaseTests : GameTest
 		Assert.False(GlobalVariables.showZenvirixBanner);
 		Assert.Equal(1, PlayerPrefs.GetInt("RemoveAdsBought"));
 		Assert.False(Shop.Instance.buyButtons[1].interactable);
-		Assert.False(Find("Diary/CategoriesHolder/8_More Apps/NativeAdHolder").gameObject.activeSelf);
+		Assert.False(Find(MenuNativeAdPath).gameObject.activeSelf);
 		Assert.Equal(LanguageManager.removeAds, DialogText("Body"));
 		Assert.Equal(1, SoundManager.Instance.inAppBought.plays);
 	}
