@@ -49,6 +49,12 @@ public class CrossPromotion : MonoBehaviour {
     
     void Awake()
     {        
+        // A copy from loading this scene again goes at once, so the lists are filled only once.
+        if (instance != null && instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         instance = this;
         // Renamed and kept across scenes so lookups by the name "CrossPromotion" keep working.
         transform.name = "CrossPromotion";
@@ -132,7 +138,7 @@ public class CrossPromotion : MonoBehaviour {
     {
         if (internetOn == true)
         {
-            WWW www = new WWW("http://promo.example/content/CrossPromotionUnity/Android/offerwall.xml");
+            WWW www = new WWW("https://promo.example/content/CrossPromotionUnity/Android/offerwall.xml");
             SetTimer();
             while(www.isDone==false && timerExpired==false)
             {
@@ -147,7 +153,14 @@ public class CrossPromotion : MonoBehaviour {
                 workAsset = www.text;
                 XmlDocument xml = new XmlDocument();
                 xml.XmlResolver = null;
-                xml.LoadXml(workAsset);
+                // A body that is not XML, such as a network's sign-in page, counts as no data.
+                try { xml.LoadXml(workAsset); }
+                catch (XmlException)
+                {
+                    offerwallInitialized = true;
+                    hasData = false;
+                    yield break;
+                }
 
                 XmlNodeList appNodes = xml.SelectNodes("/xml/app");
 
@@ -163,7 +176,7 @@ public class CrossPromotion : MonoBehaviour {
                         AppForPromotion.appName = node.SelectSingleNode("name").InnerText;
                         AppForPromotion.appLink = node.SelectSingleNode("link").InnerText;
                        
-                        string putanja = "http://promo.example/content/CrossPromotionUnity/Android/icons/" + node.SelectSingleNode("icon").InnerText + ".png";
+                        string putanja = "https://promo.example/content/CrossPromotionUnity/Android/icons/" + node.SelectSingleNode("icon").InnerText + ".png";
                         WWW iconTex = new WWW(System.Uri.EscapeUriString(putanja));
 
                         SetTimer();
@@ -208,7 +221,7 @@ public class CrossPromotion : MonoBehaviour {
     {
         if (internetOn == true)
         {
-            WWW www = new WWW("http://promo.example/content/CrossPromotionUnity/Android/interstitial.xml");
+            WWW www = new WWW("https://promo.example/content/CrossPromotionUnity/Android/interstitial.xml");
             SetTimer();
             while (www.isDone == false && timerExpired == false)
             {               
@@ -220,7 +233,13 @@ public class CrossPromotion : MonoBehaviour {
                 workAsset = www.text;
                 XmlDocument xml = new XmlDocument();
                 xml.XmlResolver = null;
-                xml.LoadXml(workAsset);
+                try { xml.LoadXml(workAsset); }
+                catch (XmlException)
+                {
+                    hasDataInterstitial = false;
+                    interstitialInitialized = true;
+                    yield break;
+                }
                   
                     XmlNode appStartNode = xml.SelectSingleNode("xml/appStart");
                     XmlNode appExitNode = xml.SelectSingleNode("xml/appExit");
@@ -245,7 +264,7 @@ public class CrossPromotion : MonoBehaviour {
 
                         appStartInterstitial.appLink = appStartNode.SelectSingleNode("link").InnerText;
 
-                        string putanjaStartInterstitial = "http://promo.example/content/CrossPromotionUnity/Android/interstitial/Landscape/" + appStartNode.SelectSingleNode("interstitial").InnerText + ".png";
+                        string putanjaStartInterstitial = "https://promo.example/content/CrossPromotionUnity/Android/interstitial/Landscape/" + appStartNode.SelectSingleNode("interstitial").InnerText + ".png";
                         
                         WWW interstitialTexStart = new WWW(System.Uri.EscapeUriString(putanjaStartInterstitial));
 
@@ -274,7 +293,7 @@ public class CrossPromotion : MonoBehaviour {
 
                         appExitInterstitial.appLink = appExitNode.SelectSingleNode("link").InnerText;
 
-                        string putanjaExitInterstitial = "http://promo.example/content/CrossPromotionUnity/Android/interstitial/Landscape/" + appExitNode.SelectSingleNode("interstitial").InnerText + ".png";
+                        string putanjaExitInterstitial = "https://promo.example/content/CrossPromotionUnity/Android/interstitial/Landscape/" + appExitNode.SelectSingleNode("interstitial").InnerText + ".png";
 
                         WWW interstitialTexExit = new WWW(System.Uri.EscapeUriString(putanjaExitInterstitial));
 

@@ -90,6 +90,11 @@ public class FacebookNativeAd : MonoBehaviour {
 		if(GlobalVariables.removeAdsBought)
 			return;
 
+		// The last load's ad is released before the new one takes its place.
+		if (this.nativeAd) {
+			this.nativeAd.Dispose ();
+		}
+
 		NativeAd nativeAd = new NativeAd (placementID);
 		this.nativeAd = nativeAd;
 		

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -79,8 +80,9 @@ public class FakeLoading : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// message is a delay in seconds as text, and an empty one hides at once. "2.5" hides after 2.5
-	/// s and closes the quiz popup at 2.7 s. Non-numeric text makes float.Parse throw.
+	/// message is a delay in seconds as text with a dot, whatever the device's language, and an
+	/// empty one hides at once. "2.5" hides after 2.5 s and closes the quiz popup at 2.7 s.
+	/// Non-numeric text makes float.Parse throw.
 	/// </summary>
 	public void SetShowFakeLoading(string message){
 	
@@ -94,10 +96,10 @@ public class FakeLoading : MonoBehaviour {
 				DisableFakeLoadingPopup();
 			}else{
 
-				Invoke("DisableFakeLoadingPopup", float.Parse(message));
+				Invoke("DisableFakeLoadingPopup", float.Parse(message, CultureInfo.InvariantCulture));
 
 				if(GlobalVariables.currentModule == "Quiz")
-					S10_Quiz.Instance.CloseQuizInterfacePopup(float.Parse(message) + .2f);
+					S10_Quiz.Instance.CloseQuizInterfacePopup(float.Parse(message, CultureInfo.InvariantCulture) + .2f);
 			}
 
 		}

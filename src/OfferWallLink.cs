@@ -16,7 +16,8 @@ public class OfferWallLink : MonoBehaviour {
         string tmpLink= string.Empty;
 
         string[] linkParts = appLink.Split('?');
-        if (linkParts.Length > 1)
+        // Only a store page's query is moved to a market link; other links are checked below.
+        if (linkParts.Length > 1 && linkParts[0].EndsWith("play.google.com/store/apps/details"))
             tmpLink = "market://details?" + linkParts[1];
 
         Debug.Log(tmpLink);

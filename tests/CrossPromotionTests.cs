@@ -20,6 +20,8 @@ public class CrossPromotionTests : GameTest
 		CrossPromotion.Instance.InitializeStartInterstitial();
 		Assert.Null(Find(InterstitialPicture).GetComponent<RawImage>().texture);
 		Assert.Empty(Engine.errors);
+		StartApp();
+		Assert.Single(Engine.Roots(), root => root.GetComponent<CrossPromotion>() != null);
 	}
 
 	[Fact]
@@ -59,6 +61,9 @@ public class CrossPromotionTests : GameTest
 		picture.appLink = "market://details?id=com.example.other";
 		picture.GetApp();
 		Assert.Equal("market://details?id=com.example.other", Application.openedURLs[2]);
+		picture.appLink = "https://example.com/start?ref=promo";
+		picture.GetApp();
+		Assert.Equal(picture.appLink, Application.openedURLs[3]);
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -27,6 +28,7 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Engine.Reset();
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		foreach (var (field, value) in statics)
 		{
 			(value as IList)?.Clear();
@@ -41,7 +43,7 @@ public abstract class GameTest : IDisposable
 		Scenes.Register();
 	}
 
-	public void Dispose() { Engine.Reset(); }
+	public virtual void Dispose() { Engine.Reset(); }
 
 	/// <summary>A new start: the intro scene with the persistent managers, as the player loads it.</summary>
 	protected static void StartApp() { Engine.LoadScene(0); }

@@ -1,3 +1,4 @@
+using System.Reflection;
 using AudienceNetwork;
 using UnityEngine;
 using Xunit;
@@ -15,9 +16,11 @@ public class NativeAdTests : GameTest
 		Assert.False(Shown(ad, 0));
 		Assert.Equal("More Apps", ad.title.text);
 		Assert.Equal("Install", ad.callToAction.text);
+		NativeAd first = (NativeAd)typeof(FacebookNativeAd).GetField("nativeAd", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ad);
 
 		NativeAd.fills[ad.placementID] = new NativeAd(ad.placementID) { Title = "Pony Salon", CallToAction = "Play" };
 		ad.LoadAd();
+		Assert.False(first);
 		Assert.True(Shown(ad, 0));
 		Assert.False(Shown(ad, 1));
 		Assert.Equal("Pony Salon", ad.title.text);

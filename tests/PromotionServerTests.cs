@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Security.Cryptography.X509Certificates;
 using AudienceNetwork;
 using Microsoft.AspNetCore.Builder;
 using UnityEngine;
@@ -29,11 +30,26 @@ public class PromotionServerTests : GameTest
 		return png;
 	}
 
+	/// <summary>The server, reached as the proxy, with its certificate trusted until the test ends.</summary>
 	WebApplication Serve()
 	{
 		WebApplication server = PromoServer.Start(folder, "http://127.0.0.1:0");
-		HttpClient.DefaultProxy = new WebProxy(server.Urls.First());
+		HttpClient.DefaultProxy = new WebProxy("http://" + new System.Uri(server.Urls.First()).Authority);
+		Trust((roots, certificate) => roots.Add(certificate));
 		return server;
+	}
+
+	static void Trust(System.Action<X509Store, X509Certificate2> change)
+	{
+		using X509Store roots = new X509Store(StoreName.Root, StoreLocation.CurrentUser);
+		roots.Open(OpenFlags.ReadWrite);
+		change(roots, X509CertificateLoader.LoadCertificate(PromoServer.Certificate.RawData));
+	}
+
+	public override void Dispose()
+	{
+		base.Dispose();
+		Trust((roots, certificate) => roots.Remove(certificate));
 	}
 
 	static string App(string name, string id, string icon)
@@ -92,6 +108,17 @@ public class PromotionServerTests : GameTest
 	}
 
 	[Fact]
+	public void BodiesThatAreNotXmlEndTheFetchesWithoutData()
+	{
+		Write(Android + "offerwall.xml", "<html><body>Sign in to this network");
+		Write(Android + "interstitial.xml", "Sign in to this network");
+		using WebApplication server = Serve();
+		StartApp();
+		RunUntil(() => CrossPromotion.offerwallInitialized && CrossPromotion.interstitialInitialized, 10f);
+		Assert.False(CrossPromotion.hasData || CrossPromotion.hasDataInterstitial);
+	}
+
+	[Fact]
 	public void NativeAdImagesReachTheAdOnGUI()
 	{
 		WriteBytes("ads/icon.png", Png(5, 5));
@@ -101,8 +128,8 @@ public class PromotionServerTests : GameTest
 		FacebookNativeAd ad = MenuAd();
 		NativeAd.fills[ad.placementID] = new NativeAd(ad.placementID)
 		{
-			Title = "Pony Salon", IconImageURL = "http://ads.example/ads/icon.png",
-			CoverImageURL = "http://ads.example/ads/cover.png", AdChoicesImageURL = "http://ads.example/ads/choices.png",
+			Title = "Pony Salon", IconImageURL = "https://promo.example/ads/icon.png",
+			CoverImageURL = "https://promo.example/ads/cover.png", AdChoicesImageURL = "https://promo.example/ads/choices.png",
 		};
 		ad.LoadAd();
 		RunUntil(() => ad.iconImage.sprite != null && ad.coverImage.sprite != null && ad.transform.Find("Ad/AdChoices").GetComponent<AdChoices>().nativeAd != null);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -39,10 +40,11 @@ public class SceneEventTests : GameTest
 		});
 		Assert.Equal("Quiz", GlobalVariables.currentModule);
 		fakeLoading.ActivateFakeLoading(true);
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		fakeLoading.gameObject.SendMessage("SetShowFakeLoading", "0.3");
 		Engine.Frame();
 		Assert.True(Overlay.gameObject.activeSelf);
-		RunUntil(() => !Overlay.gameObject.activeSelf);
+		RunUntil(() => !Overlay.gameObject.activeSelf, 1f);
 		Assert.Null(quizPopup.state);
 		RunUntil(() => quizPopup.state == "PopupClose");
 	}

@@ -30,6 +30,9 @@ namespace UnityEngine
 				go.transform.root.gameObject.persistent = true;
 		}
 
+		/// <summary>Destroys a game object at once; Unity waits for the end of the frame.</summary>
+		public static void Destroy(Object obj) { Engine.Destroy((GameObject)obj); }
+
 		static bool Alive(Object o) { return (object)o != null && !o.destroyed; }
 
 		public static bool operator ==(Object a, Object b)
