@@ -15,7 +15,7 @@ public class Splash : MonoBehaviour {
     private void Start () {
         progressBar = GameObject.Find("ProgressBarFill").GetComponent<Image>();
         // The bar starts filling half a second after Start.
-        Invoke("AE", 0.5f);
+        Invoke("StartLoadingScene", 0.5f);
         if (!GlobalVariables.removeAdsBought)
         {
             ZenvirixCMS.Instance.IsBannerAvailable(1);
@@ -29,7 +29,7 @@ public class Splash : MonoBehaviour {
         Application.LoadLevel("S0_MainMenu");
     }
 
-    private void AE () {
+    private void StartLoadingScene () {
         StartCoroutine (LoadScene ());
     }
 
