@@ -27,9 +27,7 @@ public class FakeLoading : MonoBehaviour {
 		   Camera.main.transform.position.z + 1f){
 
 		Transform fakeLoadingTransform = transform.GetChild(0).GetChild(0);
-		float xLoc = 0;
-		float yLoc = 0;
-		Vector3 loc = new Vector3(xLoc, yLoc, Camera.main.transform.position.z + 1f);
+		Vector3 loc = new Vector3(0, 0, Camera.main.transform.position.z + 1f);
 		transform.GetChild(0).GetChild(1).position = loc;
 		fakeLoadingTransform.position = loc;
 		}
